@@ -1,3 +1,5 @@
+using System;
+using System.Text.RegularExpressions;
 using server_api.app.Routing;
 using Xunit;
 
@@ -6,7 +8,9 @@ namespace server_api.Tests
 	public class ServerTests : IClassFixture<ServerFixture>
 	{
 		private const string Error = "Error parsing that request!\n";
+		private const string Created = "\"Resource Created with success!\"";
 		private readonly ServerFixture server;
+		private readonly string tag = Guid.NewGuid().ToString("N");
 
 		public ServerTests(ServerFixture server)
 		{
@@ -74,6 +78,37 @@ namespace server_api.Tests
 			other.Dispose();
 
 			Assert.False(other.Answers());
+		}
+
+		// nuntius.db in the output folder keeps its rows between runs: each test looks for its own tag.
+		[Fact]
+		public void CreatedUsersAreListedWithTheirIds()
+		{
+			Assert.Equal(Created, this.server.Post("/users/create", "name=Ann+Lee+" + this.tag + "&photo=ann.png"));
+			Assert.Equal(Created, this.server.Post("/users/create", "name=Bo+Ray+" + this.tag + "&photo=bo.png"));
+
+			string users = this.server.Get("/users");
+			Match ann = Regex.Match(users, "\"id\":(\\d+),\"name\":\"Ann Lee " + this.tag + "\",\"photo\":\"ann.png\"");
+			Match bo = Regex.Match(users, "\"id\":(\\d+),\"name\":\"Bo Ray " + this.tag + "\",\"photo\":\"bo.png\"");
+
+			Assert.True(ann.Success && bo.Success, users);
+			Assert.True(int.Parse(bo.Groups[1].Value) > int.Parse(ann.Groups[1].Value));
+		}
+
+		[Fact]
+		public void CreatedMessageIsListed()
+		{
+			Assert.Equal(Created, this.server.Post("/messages/create", "text=hello+all+" + this.tag + "&user_id=1"));
+
+			Assert.Matches("\"id\":\\d+,\"text\":\"hello all " + this.tag + "\",\"user_id\":1", this.server.Get("/messages"));
+		}
+
+		[Fact]
+		public void MessageWithBadUserIdIsNotStored()
+		{
+			Assert.Equal(Error, this.server.Post("/messages/create", "text=" + this.tag + "&user_id=abc"));
+
+			Assert.DoesNotContain(this.tag, this.server.Get("/messages"));
 		}
 	}
 }
