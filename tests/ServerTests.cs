@@ -42,6 +42,7 @@ namespace server_api.Tests
 		public void RouteParametersComeBeforeQueryValues()
 		{
 			Assert.Equal("Hello World\nuser - ann\nfind - cats\npage - 2\n", this.server.Get("/myTest/ann/cats/index?page=2"));
+			Assert.Equal("Hello World\nuser - x\nfind - cats\na - \n", this.server.Get("/myTest/ann/cats/index?user=x&a&a"));
 		}
 
 		[Fact]
@@ -51,6 +52,9 @@ namespace server_api.Tests
 
 			Assert.StartsWith("Hello World\nuser - bob\nq - 1\ntext - hi there\n\n\nHEADERS\n", body);
 			Assert.Contains("Content-Type - application/x-www-form-urlencoded", body);
+			Assert.StartsWith("Hello World\nuser - bob\n\n\nHEADERS\n", this.server.Post("/post/bob/index", ""));
+			Assert.StartsWith("Hello World\nuser - bob\nq - 2\nflag - \nsum - 1 1=2\na - 3,4\n\n\nHEADERS\n",
+				this.server.Post("/post/bob/index?q=1", "flag&sum=1+1=2&q=2&a=3&a=4"));
 		}
 
 		[Fact]

@@ -49,7 +49,7 @@ namespace server_api.app.Http.Messages
 		{
 			Dictionary<string, string> result = new Dictionary<string, string>();
 			this._getList.ToList().ForEach(x => result.Add(x.Key, x.Value));
-			this._inputList.ToList().ForEach(x => result.Add(x.Key, x.Value));
+			this._inputList.ToList().ForEach(x => result[x.Key] = x.Value);
 
 			return result;
 		}
@@ -113,12 +113,12 @@ namespace server_api.app.Http.Messages
 					string[] values = this._listenerRequest.QueryString.GetValues(null);
 					foreach (string value in values)
 					{
-						list.Add(value, "");
+						list[value] = "";
 					}
 
 					continue;
 				}
-				list.Add(key, HttpUtility.UrlDecode(this._listenerRequest.QueryString.Get(key)));
+				list[key] = HttpUtility.UrlDecode(this._listenerRequest.QueryString.Get(key));
 			}
 			return list;
 		}
@@ -131,11 +131,12 @@ namespace server_api.app.Http.Messages
 			string input = new StreamReader(this._listenerRequest.InputStream,
 				this._listenerRequest.ContentEncoding).ReadToEnd();
 
-			var keyvalues = input.Split('&');
+			var keyvalues = input.Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries);
 			foreach (var keyvalue in keyvalues)
 			{
-				var parts = keyvalue.Split('=');
-				list.Add(parts[0], HttpUtility.UrlDecode(parts[1]));
+				var parts = keyvalue.Split(new[] { '=' }, 2);
+				string value = HttpUtility.UrlDecode(parts.Length > 1 ? parts[1] : "");
+				list[parts[0]] = list.ContainsKey(parts[0]) ? list[parts[0]] + "," + value : value;
 			}
 
 			return list;
