@@ -120,12 +120,12 @@ namespace server_api.server
 			}
 		}
 
-		private void HandleRequestParserException(HttpListenerResponse context)
+		private void HandleRequestParserException(HttpListenerResponse response)
 		{
 			string data = "Error parsing that request!\n";
-			byte[] b = Encoding.UTF8.GetBytes(data.ToString());
-			context.ContentLength64 = b.Length;
-			Stream stream = context.OutputStream;
+			byte[] b = Encoding.UTF8.GetBytes(data);
+			response.ContentLength64 = b.Length;
+			Stream stream = response.OutputStream;
 			stream.Write(b, 0, b.Length);
 			stream.Close();
 		}
