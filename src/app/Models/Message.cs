@@ -11,7 +11,7 @@ namespace server_api.app.Models
 		public string text;
 		public int user_id;
 
-		public Message(DB dB) : base(dB)
+		public Message(DB db) : base(db)
 		{
 		}
 

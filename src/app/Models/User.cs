@@ -11,7 +11,7 @@ namespace server_api.app.Models
 		public string name;
 		public string photo;
 
-		public User(DB dB) : base(dB)
+		public User(DB db) : base(db)
 		{
 		}
 
@@ -34,7 +34,7 @@ namespace server_api.app.Models
 		{
 			this.id = int.Parse(row["id"].ToString());
 			this.name = row["name"].ToString();
-			this.photo = (row["photo"].ToString());
+			this.photo = row["photo"].ToString();
 		}
 
 		public static List<User> MultipleFromReader(DB db, IEnumerable<IDataRecord> rows)
